@@ -1,6 +1,7 @@
 namespace Keysight.LORROVIK.mmWave
 {
     using System;
+    using JetBrains.Annotations;
 
     namespace Annotations
     {
