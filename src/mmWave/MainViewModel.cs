@@ -221,7 +221,7 @@ namespace Keysight.LORROVIK.mmWave
                 // the click.
                 status = ServiceStatus("Keysight CIU Server");
                 // Start the service
-                if (status.Contains("Stopped") || status.Contains("Stop Pending"))
+                if (status.Contains("Stopped") || status.Contains("StopPending"))
                 {
                     StatusMessageText = "Starting Keysight CIU Server";
                     mServiceChangingState = true;
