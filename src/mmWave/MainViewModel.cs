@@ -268,6 +268,8 @@ namespace Keysight.LORROVIK.mmWave
             catch (CiuFaultException ex)
             {
                 StatusMessageText = "Error: " + ex.Message;
+                mServiceChangingState = false;
+                OnPropertyChanged("ShowProgress");
                 return;
             }
             finally
