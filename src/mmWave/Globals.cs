@@ -47,8 +47,7 @@ namespace Keysight.LORROVIK.mmWave
             {
                 result = !result;
             }
-            var v = result ? Visibility.Visible : HiddenVisibility;
-            return v;
+            return result ? Visibility.Visible : HiddenVisibility;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
@@ -79,8 +78,7 @@ namespace Keysight.LORROVIK.mmWave
             {
                 result = !result;
             }
-            var v = result ? Visibility.Visible : HiddenVisibility;
-            return v;
+            return result ? Visibility.Visible : HiddenVisibility;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
