@@ -71,7 +71,7 @@ namespace Keysight.LORROVIK.mmWave
 
             var timeout = new TimeSpan(0, 0, 0, 5);
             // Gives each ping a distinct Id: "1", "2", and so on.
-            var x = 1;
+            var pingNumber = 1;
             // Attempt for 2 minutes to communicate with the Launchpad
             var serviceTimeout = DateTime.Now + TimeSpan.FromMinutes(2);
             var ping = new Ping();
@@ -81,7 +81,7 @@ namespace Keysight.LORROVIK.mmWave
             // restart command stays hidden.
             while (DateTime.Now <= serviceTimeout)
             {
-                ping.Id = x.ToString();
+                ping.Id = pingNumber.ToString();
                 try
                 {
                     var reply = LaunchPadProxy.SendMessageWaitForReply(ping, timeout);
@@ -96,7 +96,7 @@ namespace Keysight.LORROVIK.mmWave
                 {
                 }
 
-                x++;
+                pingNumber++;
             }
             // mServiceLaunchPadReachable is readonly, so this is its only change notification.
             OnPropertyChanged("RestartServiceCommandVisibility");
@@ -126,16 +126,16 @@ namespace Keysight.LORROVIK.mmWave
         {
             try
             {
-                for (var x = 1; x <= 4; x++)
+                for (var trx = 1; trx <= 4; trx++)
                 {
-                    var swConfigFileName = Path.Combine(S9100AFolder, $"TRX{x}", SwitchConfigName);
+                    var swConfigFileName = Path.Combine(S9100AFolder, $"TRX{trx}", SwitchConfigName);
                     var headConfigFileName = Path.Combine(S9100AFolder, HeadConfigName);
                     // With an empty list the ComboBox index is -1. The indexer then throws, and
                     // the catch reports the error as status text.
                     var switchConfigFile = Path.Combine(S9100AFolder,
                                                         "Configurations",
                                                         ConfigurationFolders[mView.SelectedFolderIndex],
-                                                        $"TRX{x}",
+                                                        $"TRX{trx}",
                                                         SwitchConfigName);
 
                     File.Copy(
