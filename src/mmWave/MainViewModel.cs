@@ -148,7 +148,7 @@ namespace Keysight.LORROVIK.mmWave
                     // Select the head config file                    
                     if (File.Exists(switchConfigFile))
                     {
-                        // Overwrite currnet switch config
+                        // Overwrite current switch config
                         File.Copy(switchConfigFile, swConfigFileName, true);
                     }
                     else
@@ -270,7 +270,6 @@ namespace Keysight.LORROVIK.mmWave
                 StatusMessageText = "Error: " + ex.Message;
                 mServiceChangingState = false;
                 OnPropertyChanged("ShowProgress");
-                return;
             }
             finally
             {
