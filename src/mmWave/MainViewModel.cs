@@ -185,7 +185,8 @@ namespace Keysight.LORROVIK.mmWave
         /// <summary>
         /// Stops the service if it is running, polling every 1 s for up to 2 minutes. Then starts
         /// it if it is stopped, polling every 0.5 s for up to 10 minutes, and finally reports the
-        /// state. The finally block re-enables the command even after a CiuFaultException.
+        /// state. The finally block hides the progress bar and re-enables the command even after a
+        /// CiuFaultException.
         /// </summary>
         private void ServiceHandler()
         {
@@ -261,18 +262,15 @@ namespace Keysight.LORROVIK.mmWave
                         StatusMessageText = "The Keysight CIU Server is in an indeterminate state";
                         break;
                 }
-
-                mServiceChangingState = false;
-                OnPropertyChanged("ShowProgress");
             }
             catch (CiuFaultException ex)
             {
                 StatusMessageText = "Error: " + ex.Message;
-                mServiceChangingState = false;
-                OnPropertyChanged("ShowProgress");
             }
             finally
             {
+                mServiceChangingState = false;
+                OnPropertyChanged("ShowProgress");
                 RestartServiceCommandEnabled = true;
             }
 
